@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using MediaSiteTemplate.Data;
+using MySilverlightAlbum.Data;
 
 namespace MediaSiteTemplate
 {

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Xml.Linq;
 using MySilverlightAlbum.Data;
+using MediaSiteTemplate;
 using System.Windows.Browser;
 
 namespace MySilverlightAlbum
