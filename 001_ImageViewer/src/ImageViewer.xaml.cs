@@ -2,6 +2,7 @@ namespace ImageViewer
 {
     using System;
     using System.Windows.Controls;
+    using System.Windows.Media.Imaging;
 
     public partial class ImageViewer : UserControl
     {
@@ -15,13 +16,14 @@ namespace ImageViewer
         {
             get
             {
-                return (string)this.image.GetValue(Image.SourceProperty).ToString();
+                BitmapImage source = this.image.GetValue(Image.SourceProperty) as BitmapImage;
+                return source != null ? source.UriSource.ToString() : string.Empty;
             }
 
             set
             {
                 // Value must be an absolute address; new Uri throws on null or relative strings.
-                this.image.SetValue(Image.SourceProperty, new Uri(value));
+                this.image.SetValue(Image.SourceProperty, new BitmapImage(new Uri(value)));
             }
         }
     }

@@ -93,10 +93,11 @@ namespace MySilverlightAlbum
                 //remove old event handlers
                 if (m_image != null)
                 {
-                    // Detaching stops a late ImageOpened or ImageFailed from the previous image
-                    // acting on the new one.
+                    // Detaching stops a late ImageOpened, ImageFailed or DownloadProgress from the
+                    // previous image acting on the new one.
                     m_image.ImageOpened     -= OnImageOpened;
                     m_image.ImageFailed     -= OnImageFailed;
+                    m_image.DownloadProgress -= OnDownloadProgress;
 
                     if (m_progress != null)
                     {
@@ -118,8 +119,8 @@ namespace MySilverlightAlbum
                     m_progress.Width        = PROGRESS_WIDTH;
                     canvas.Children.Add(m_progress);
 
-                    m_progress.SetValue(Canvas.LeftProperty, (canvas.ActualWidth + m_progress.Width) / 2);
-                    m_progress.SetValue(Canvas.TopProperty, (canvas.ActualHeight + m_progress.Height) / 2);
+                    m_progress.SetValue(Canvas.LeftProperty, (canvas.ActualWidth - m_progress.Width) / 2);
+                    m_progress.SetValue(Canvas.TopProperty, (canvas.ActualHeight - m_progress.Height) / 2);
 
                     m_image         = new BitmapImage(new Uri(value, UriKind.RelativeOrAbsolute));
                     m_image.ImageOpened += OnImageOpened;
@@ -239,6 +240,7 @@ namespace MySilverlightAlbum
             DoubleAnimation da          = new DoubleAnimation();
             da.From                     = from;
             da.To                       = to;
+            da.Duration                 = sb.Duration;
 
             Storyboard.SetTarget(da, fa);
             Storyboard.SetTargetProperty(da, new PropertyPath(dp));

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Windows;
 using System.Windows.Controls;
@@ -194,11 +195,11 @@ namespace MySilverlightAlbum
 
         void OnKeyDown(object sender, KeyEventArgs e)
         {
-            if ((e.Key & Key.Add) == Key.Add)
+            if (e.Key == Key.Add)
             {
                 imageViewer.ZoomIn();
             }
-            else if ((e.Key & Key.Subtract) == Key.Subtract)
+            else if (e.Key == Key.Subtract)
             {
                 imageViewer.ZoomOut();
             }
@@ -244,7 +245,11 @@ namespace MySilverlightAlbum
             // empty.
             if (!args.Cancelled && args.Error == null)
             {
-                XDocument document  = XDocument.Load(args.Result);
+                XDocument document;
+                using (Stream stream = args.Result)
+                {
+                    document        = XDocument.Load(stream);
+                }
                 root                = ImageFolder.FromXElement(document.Root);
 
                 if (root.Children.Count > 0)
