@@ -128,7 +128,7 @@ namespace MySilverlightAlbum
                     m_image.DownloadProgress += OnDownloadProgress;
                 }
 
-                ((Image)image).SetValue(Image.SourceProperty, m_image );
+                image.SetValue(Image.SourceProperty, m_image );
             }
         }
 
@@ -194,17 +194,17 @@ namespace MySilverlightAlbum
                 }
 
                 Storyboard sb                   = new Storyboard();
-                sb.Duration                     = new Duration(new System.TimeSpan(0, 0, 0, 0, ANIM_DURATION_MS));
+                sb.Duration                     = new Duration(new TimeSpan(0, 0, 0, 0, ANIM_DURATION_MS));
                 
                 // Clamped at zero for deltas above 1; a wheel delta of 360 gives 1.2, which would
                 // otherwise produce a negative width.
                 double newWidth         = 
-                              Math.Max(0, (double)(((Image)image).Width * (1 - delta)));
+                              Math.Max(0, image.Width * (1 - delta));
                 double newHeight        = 
-                            Math.Max(0, (double) (((Image) image).Height * (1 - delta)));
+                            Math.Max(0, image.Height * (1 - delta));
 
-                double currentTopPos    = (double)((Image)image).GetValue(Canvas.TopProperty);
-                double currentLeftPos   = (double)((Image)image).GetValue(Canvas.LeftProperty);
+                double currentTopPos    = (double)image.GetValue(Canvas.TopProperty);
+                double currentLeftPos   = (double)image.GetValue(Canvas.LeftProperty);
                 
                 // Ignore mouse horizontal offset, if width is less then canvas
                 if (newWidth <= ActualWidth)
@@ -227,8 +227,8 @@ namespace MySilverlightAlbum
 
                 AddDoubleAnimation(sb, currentTopPos, newTopPos, image, Canvas.TopProperty);
                 AddDoubleAnimation(sb, currentLeftPos, newLeftPos, image, Canvas.LeftProperty);
-                AddDoubleAnimation(sb, ((Image)image).Width, newWidth, image, Image.WidthProperty);
-                AddDoubleAnimation(sb, ((Image)image).Height, newHeight, image, Image.HeightProperty);
+                AddDoubleAnimation(sb, image.Width, newWidth, image, Image.WidthProperty);
+                AddDoubleAnimation(sb, image.Height, newHeight, image, Image.HeightProperty);
 
                 sb.Begin();
                 m_storyboard                    = sb;

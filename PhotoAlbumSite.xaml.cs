@@ -112,8 +112,7 @@ namespace MySilverlightAlbum
             switch (action)
             {
                 case "contact":
-                    string mailTo = m_root.MailTo;
-                    HtmlPage.Window.Navigate(new Uri("mailto:" + mailTo + "?subject=RE: YOUR PHOTOS"));
+                    HtmlPage.Window.Navigate(new Uri("mailto:" + m_root.MailTo + "?subject=RE: YOUR PHOTOS"));
                     break;
 
                 case "fullscreen":
@@ -127,7 +126,7 @@ namespace MySilverlightAlbum
                 default:
                     // Any other name is looked up among the root's direct children by Id, and an
                     // unknown name falls back to the root.
-                    Data.ImageFolder rootFolder = m_root.Children.Find(action);
+                    ImageFolder rootFolder = m_root.Children.Find(action);
 
                     // Show root bookmark, if menu item wasn't found
                     //
